@@ -5,9 +5,7 @@ using System.IO;
 using iTextSharp.text.pdf;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.EditorInput;
-using Autodesk.AutoCAD.Windows;
 using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.AutoCAD.Geometry;
 using System.Collections.Generic;
 using iTextSharp.text;
 
