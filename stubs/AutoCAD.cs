@@ -98,6 +98,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class Transaction : IDisposable
     {
         public object GetObject(ObjectId id, OpenMode mode) => id.Target;
+
         public void Commit()
         {
         }
