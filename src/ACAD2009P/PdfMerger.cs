@@ -17,7 +17,6 @@ namespace ACAD2009P
         {
             Autodesk.AutoCAD.ApplicationServices.Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
             Autodesk.AutoCAD.DatabaseServices.Database db = doc.Database;
-            Autodesk.AutoCAD.EditorInput.Editor ed = doc.Editor;
 
             using (Transaction myT = db.TransactionManager.StartTransaction())
             {
@@ -117,7 +116,6 @@ namespace ACAD2009P
         public void M_PDF_Merge()
         {
             Autodesk.AutoCAD.ApplicationServices.Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
-            Database db = doc.Database;
             Editor ed = doc.Editor;
 
             int Plot_Num = 0;
