@@ -16,7 +16,7 @@ namespace ACAD2009P
         public void Merge_Information_Read(ref int Plot_Num, ref string outputFile, string[] files, string[] names)
         {
             Autodesk.AutoCAD.ApplicationServices.Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
-            Autodesk.AutoCAD.DatabaseServices.Database db = doc.Database;
+            Database db = doc.Database;
 
             using (Transaction myT = db.TransactionManager.StartTransaction())
             {
@@ -112,7 +112,7 @@ namespace ACAD2009P
             sourceDocument.Close();
         }
 
-        [Autodesk.AutoCAD.Runtime.CommandMethodAttribute("M_PDF_Merge")]
+        [CommandMethod("M_PDF_Merge")]
         public void M_PDF_Merge()
         {
             Autodesk.AutoCAD.ApplicationServices.Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
