@@ -64,7 +64,7 @@ namespace ACAD2009P
             PdfImportedPage importedPage = null;
             PdfCopy pdfCopyProvider = null;
             int pageCount = 0;
-            List<Dictionary<String, Object>> bookmarks = new List<Dictionary<string, object>>();
+            List<Dictionary<string, object>> bookmarks = new List<Dictionary<string, object>>();
 
 
             for (int i = 0; i < Plot_Num; i++)
@@ -97,7 +97,7 @@ namespace ACAD2009P
                     importedPage = pdfCopyProvider.GetImportedPage(reader, j);
                     pdfCopyProvider.AddPage(importedPage);
                     pageCount++;
-                    Dictionary<String, Object> book = new Dictionary<string, object>
+                    Dictionary<string, object> book = new Dictionary<string, object>
                     {
                         {"Action", "GoTo"},
                         {"Title", names[i]},
