@@ -84,7 +84,7 @@ namespace ACAD2009P
 
                 reader.ConsolidateNamedDestinations();
 
-                int pageIndex = reader.NumberOfPages;
+                int numberOfPages = reader.NumberOfPages;
 
                 if (i == 0)
                 {
@@ -92,7 +92,7 @@ namespace ACAD2009P
                     pdfCopyProvider = new PdfCopy(sourceDocument, new FileStream(outputPdf, FileMode.Create));
                     sourceDocument.Open();
                 }
-                for (int j = 1; j <= pageIndex; j++)
+                for (int j = 1; j <= numberOfPages; j++)
                 {
                     importedPage = pdfCopyProvider.GetImportedPage(reader, j);
                     pdfCopyProvider.AddPage(importedPage);
